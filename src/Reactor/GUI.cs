@@ -927,21 +927,21 @@ namespace Reactor
                                                                                                             if (number < 1e75)
                                                                                                             {
                                                                                                                 tempDouble = number / 1e72;
-                                                                                                                textToDisplay = "AS";
+                                                                                                                textToDisplay = "AT";
                                                                                                             }
                                                                                                             else
                                                                                                             {
                                                                                                                 if (number < 1e78)
                                                                                                                 {
                                                                                                                     tempDouble = number / 1e75;
-                                                                                                                    textToDisplay = "AT";
+                                                                                                                    textToDisplay = "AU";
                                                                                                                 }
                                                                                                                 else
                                                                                                                 {
                                                                                                                     if (number < 1e81)
                                                                                                                     {
                                                                                                                         tempDouble = number / 1e78;
-                                                                                                                        textToDisplay = "AQ";
+                                                                                                                        textToDisplay = "AV";
                                                                                                                     }
                                                                                                                     else
                                                                                                                     {
