@@ -53,7 +53,7 @@ namespace Host
             Script<SavingScript>();
             StatsManager stats = Script<StatsManager>();
             Reactor.GUI gui = Script<Reactor.GUI>();
-            gui.gameObject.AddComponent<StatsPanel>();
+            Script(typeof(StatsPanel), gui.gameObject);
             gui.TextFile = (TextAsset)Resources.Load("StartTexts");
             BuildingSystem buildingSystem = Script<BuildingSystem>();
             buildingSystem.frame_prefab = Prefab("Frame");
@@ -110,9 +110,9 @@ namespace Host
         }
 
         /// <summary>An object holding the script, its public fields wired to objects of their name.</summary>
-        static MonoBehaviour Script(Type type)
+        static MonoBehaviour Script(Type type, GameObject on = null)
         {
-            var script = (MonoBehaviour)new GameObject(type.Name).AddComponent(type);
+            var script = (MonoBehaviour)(on ?? new GameObject(type.Name)).AddComponent(type);
             foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 if (field.IsDefined(typeof(HideInInspector)) || field.GetValue(script) != null)

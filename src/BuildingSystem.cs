@@ -784,7 +784,7 @@ public class BuildingSystem : MonoBehaviour
             {
                 if (buildingsPos[new Vector2(i, j)] != null)
                 {
-                    Destroy(buildingsPos[new Vector2(i, j)]);
+                    Destroy(buildingsPos[new Vector2(i, j)].gameObject);
                 }
             }
         }

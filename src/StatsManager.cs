@@ -146,6 +146,9 @@ public class StatsManager : MonoBehaviour
             double moneyMultiplier = (1 + bannerBonus) * (1 + UpgradeGUI.Instance.level * 0.1);
             foreach (Building building in GameData.data.buildingsScripts)
             {
+                // A building destroyed by BuildingSystem.BonusResetBuildings produces no more.
+                if (!building)
+                    continue;
                 BuildingStats stats = buildingStats[building.buildingType];
                 capacity += stats.capacity;
                 power += stats.power;
