@@ -52,7 +52,7 @@ namespace Reactor.Tests
             Run("click GUI.BuildMode", "click BuildGUI.SelectBuilding " + type);
             foreach (var tile in tiles)
                 Run("tap " + Tile(tile.x, tile.y));
-            Run("click BuildingSystem.PlaceBuilding", "frames 3");
+            Run("click BuildingSystem.PlaceBuilding", "frames 15");
             StatsManager.Instance.money -= 1e6;
         }
 
