@@ -16,11 +16,7 @@ namespace Host
     {
         public static int Main()
         {
-            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            SceneBuilder.Build();
-            Engine.LoadScene(1);
-            Engine.Frame();
+            Start();
 
             string line;
             while ((line = Console.In.ReadLine()) != null)
@@ -39,6 +35,15 @@ namespace Host
             }
             Engine.Quit();
             return 0;
+        }
+
+        /// <summary>Builds the scene, loads it as scene 1 and runs its first frame.</summary>
+        public static void Start()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            SceneBuilder.Build();
+            Engine.LoadScene(1);
+            Engine.Frame();
         }
 
         /// <summary>One command of the host (README: "The start").</summary>

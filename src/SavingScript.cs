@@ -17,6 +17,7 @@ public class SavingScript : MonoBehaviour
     /// <summary>
     /// Gathers every script's saved values into GameData, then writes it with the buildings.
     /// </summary>
+    /// <param name="showMessage">Every caller passes false; nothing is shown.</param>
     public void SaveAllData(bool showMessage)
     {
         GameData data = GameData.data;

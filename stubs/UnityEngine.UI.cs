@@ -27,16 +27,15 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    /// <summary>Nothing is under the pointer unless the host says so.</summary>
+    /// <summary>No UI object is ever under the pointer or selected.</summary>
     public class EventSystem
     {
         public static EventSystem current = new EventSystem();
         public GameObject currentSelectedGameObject;
-        public bool pointerOverGameObject;
 
         public bool IsPointerOverGameObject(int pointerId)
         {
-            return pointerOverGameObject;
+            return false;
         }
     }
 }

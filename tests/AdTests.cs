@@ -61,10 +61,7 @@ namespace Reactor.Tests
             Game.New();
             Game.Build(0, (1, 1));
             Game.Run("wait 2");
-            Engine.Quit();
-            GameData.data.saveTime = DateTime.Now.AddHours(-1);
-            GameData.data.NewSave();
-            Game.Start();
+            Game.RestartAfter(TimeSpan.FromHours(1));
             double money = StatsManager.Instance.money;
             Game.Run("click GUI.DoubleOfflineIncome", "frames 5");
             Assert.False(GUI.Instance.DoubleIncomeButton.gameObject.activeSelf);

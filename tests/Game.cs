@@ -1,4 +1,4 @@
-using System.Globalization;
+using System;
 using System.IO;
 using Host;
 using UnityEngine;
@@ -19,17 +19,25 @@ namespace Reactor.Tests
 
         public static void Start()
         {
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Engine.Output = TextWriter.Null;
-            SceneBuilder.Build();
-            Engine.LoadScene(1);
-            Engine.Frame();
+            Program.Start();
         }
 
         /// <summary>Quits, which saves, and starts again.</summary>
         public static void Restart()
         {
             Engine.Quit();
+            Start();
+        }
+
+        /// <summary>Quits, moves the save time back, and starts again.</summary>
+        public static void RestartAfter(TimeSpan away, Action<GameData> change = null)
+        {
+            Engine.Quit();
+            GameData.Load();
+            GameData.data.saveTime = DateTime.Now - away;
+            change?.Invoke(GameData.data);
+            GameData.data.NewSave();
             Start();
         }
 

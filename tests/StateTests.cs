@@ -8,17 +8,6 @@ namespace Reactor.Tests
 {
     public class StateTests
     {
-        /// <summary>Quits, moves the save time back, and starts again.</summary>
-        static void RestartAfter(TimeSpan away, Action<GameData> change = null)
-        {
-            Engine.Quit();
-            GameData.Load();
-            GameData.data.saveTime = DateTime.Now - away;
-            change?.Invoke(GameData.data);
-            GameData.data.NewSave();
-            Game.Start();
-        }
-
         [Fact]
         public void ProductionFeedsTheGainsPerSecond()
         {
@@ -52,7 +41,7 @@ namespace Reactor.Tests
             Game.Build(6, (2, 1));
             Game.Run("wait 2");
             double money = StatsManager.Instance.money;
-            RestartAfter(TimeSpan.FromHours(1));
+            Game.RestartAfter(TimeSpan.FromHours(1));
 
             Assert.True(Game.Printed("trigger chronoPanel Open"));
             Assert.Equal("YOU WERE OFFLINE 0d 1h 0m 0s", GUI.Instance.chronoTimeText.text);
@@ -75,7 +64,7 @@ namespace Reactor.Tests
         {
             Game.New();
             StatsManager.Instance.researchPoints = 50;
-            RestartAfter(TimeSpan.FromHours(1), data => data.researchGain = -5);
+            Game.RestartAfter(TimeSpan.FromHours(1), data => data.researchGain = -5);
             Assert.Equal("FCK! ERROR...", GUI.Instance.chronoResText.text);
             Assert.Equal(50, StatsManager.Instance.researchPoints);
         }
