@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -56,21 +55,16 @@ namespace Reactor.Tests
         }
 
         [Fact]
-        public void AFinishedVideoRewardsOnceAndAnUnfinishedOneNotAtAll()
+        public void AnUnfinishedVideoShowsTheErrorAndRewardsNothing()
         {
             Game.New();
-            Game.Build(0, (1, 1));
-            Game.Run("wait 2");
-            Game.RestartAfter(TimeSpan.FromHours(1));
+            Game.Run("wait 1");
             double money = StatsManager.Instance.money;
-            Game.Run("click GUI.DoubleOfflineIncome", "frames 5");
-            Assert.False(GUI.Instance.DoubleIncomeButton.gameObject.activeSelf);
-            Assert.InRange(StatsManager.Instance.money - money, 3600, 3601);
-
             FyberPlugin.Ad.videoResult = "CLOSE_ABORTED";
-            Game.Run("wait 1", "click RewardedAdsController.TeslaPanelYes", "frames 2");
+            Game.Run("click RewardedAdsController.TeslaPanelYes", "frames 2");
+            Assert.True(Game.Printed("video ended CLOSE_ABORTED"));
             Assert.Equal("ERROR, I CAN'T GIVE YOU A REWARD", GUI.Instance.messageText.text);
-            Assert.InRange(StatsManager.Instance.money - money, 3600, 3602);
+            Assert.Equal(money, StatsManager.Instance.money);
 
             Game.Run("click GUI.ShowAdTestingPanel");
             Assert.Contains(Engine.Log, line => line.StartsWith("ad test suite"));

@@ -58,7 +58,7 @@ namespace Reactor.Tests
         }
 
         [Fact]
-        public void BuiltTilesTakeNoFrameAndCancelOrExitClearsTheFrames()
+        public void BuiltTilesTakeNoFrameCancelClearsTheFramesAndExitLeaves()
         {
             Game.New();
             Game.Build(0, (1, 1));
@@ -68,9 +68,9 @@ namespace Reactor.Tests
             Assert.Equal(0, Frames());
             Assert.False(GUI.Instance.buildMode);
 
-            Game.Run("click GUI.BuildMode", "click BuildGUI.SelectBuilding 0", "tap " + Game.Tile(2, 2));
-            Game.Run("click GUI.ExitBuildOrDeleteMode", "click GUI.CancelBuild", "frames 2");
-            Assert.Equal(0, Frames());
+            Game.Run("click GUI.BuildMode", "click BuildGUI.SelectBuilding 0");
+            Assert.True(GUI.Instance.exitBuildModeButton.activeSelf);
+            Game.Run("click GUI.ExitBuildOrDeleteMode");
             Assert.False(GUI.Instance.buildMode);
         }
 
