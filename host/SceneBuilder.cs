@@ -17,7 +17,7 @@ namespace Host
     public static class SceneBuilder
     {
         /// <summary>The building prefabs in the order of BuildingSystem.AddPricesToList.</summary>
-        public static readonly string[] BuildingNames =
+        static readonly string[] BuildingNames =
         {
             "WindPlant_Tile", "Office1_Tile", "Office2_Tile", "Office3_Tile", "Office4_Tile", "Office5_Tile",
             "ResearchCenter_Small_Tile", "ResearchCenter_Tile", "Battery_Tile", "CoalMine_Tile", "CoalPlant_Tile",
@@ -38,8 +38,8 @@ namespace Host
         };
 
         /// <summary>Tiles that hold a mountain.</summary>
-        public static readonly Vector2[] Mountains = { new Vector2(6, 1), new Vector2(6, 2), new Vector2(-5, 0) };
-        public const double FullLifetime = 1000;
+        static readonly Vector2[] Mountains = { new Vector2(6, 1), new Vector2(6, 2), new Vector2(-5, 0) };
+        const double FullLifetime = 1000;
 
         static readonly Dictionary<string, Object> wired = new Dictionary<string, Object>();
 

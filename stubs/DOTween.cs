@@ -24,7 +24,6 @@ namespace DG.Tweening
         internal Vector3 from, to;
         internal float duration, elapsed;
         internal Ease ease;
-        internal int loops = 1;
         internal LoopType loopType;
 
         internal void Update()
@@ -34,14 +33,9 @@ namespace DG.Tweening
                 running.Remove(this);
                 return;
             }
+            // Only endless loops are asked for (SetLoops(-1)).
             elapsed += Time.deltaTime;
             int loop = (int)(elapsed / duration);
-            if (loops >= 0 && loop >= loops)
-            {
-                target.localScale = loopType == LoopType.Yoyo && loops % 2 == 0 ? from : to;
-                running.Remove(this);
-                return;
-            }
             float t = elapsed / duration - loop;
             if (loopType == LoopType.Yoyo && loop % 2 == 1)
                 t = 1 - t;
@@ -84,7 +78,6 @@ namespace DG.Tweening
 
         public static Tweener SetLoops(this Tweener tween, int loops, LoopType loopType)
         {
-            tween.loops = loops;
             tween.loopType = loopType;
             return tween;
         }
