@@ -784,7 +784,9 @@ public class BuildingSystem : MonoBehaviour
             {
                 if (buildingsPos[new Vector2(i, j)] != null)
                 {
+                    GameData.data.buildingsScripts.Remove(buildingsPos[new Vector2(i, j)]);
                     Destroy(buildingsPos[new Vector2(i, j)].gameObject);
+                    buildingsPos[new Vector2(i, j)] = null;
                 }
             }
         }

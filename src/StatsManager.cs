@@ -111,8 +111,9 @@ public class StatsManager : MonoBehaviour
         destroyWarning = data.destroyWarning;
         prestidgeMultiplier = PlayerPrefs.GetInt("prestidge", 0);
 
-        // A save time of its default value means no save yet, so there is no offline gap.
-        if (data.saveTime != default(DateTime))
+        // A save time of its default value means no save yet, and one ahead of the clock no
+        // positive gap, so there is no offline gap.
+        if (data.saveTime != default(DateTime) && data.saveTime < DateTime.Now)
         {
             normalTimeDifference = DateTime.Now - data.saveTime;
             secondsDifference = normalTimeDifference.TotalSeconds;
@@ -146,9 +147,6 @@ public class StatsManager : MonoBehaviour
             double moneyMultiplier = (1 + bannerBonus) * (1 + UpgradeGUI.Instance.level * 0.1);
             foreach (Building building in GameData.data.buildingsScripts)
             {
-                // A building destroyed by BuildingSystem.BonusResetBuildings produces no more.
-                if (!building)
-                    continue;
                 BuildingStats stats = buildingStats[building.buildingType];
                 capacity += stats.capacity;
                 power += stats.power;

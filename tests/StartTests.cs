@@ -74,6 +74,10 @@ namespace Reactor.Tests
             double money = StatsManager.Instance.money;
             Game.Run("wait 2");
             Assert.Equal(money, StatsManager.Instance.money);
+
+            Game.Restart();
+            Assert.Empty(GameData.data.buildingsScripts);
+            Assert.True(BuildingSystem.Instance.buildingsPos[new Vector2(1, 1)] == null);
         }
     }
 }

@@ -57,6 +57,13 @@ namespace Reactor.Tests
             Game.Run("click StatsManager.CloseChronoPanel");
             Assert.True(Game.Printed("trigger chronoPanel Close"));
             Assert.False(StatsManager.Instance.chronoPanelOpen);
+
+            money = StatsManager.Instance.money;
+            double research = StatsManager.Instance.researchPoints;
+            Game.RestartAfter(TimeSpan.FromHours(-1));
+            Assert.False(Game.Printed("trigger chronoPanel Open"));
+            Assert.Equal(money, StatsManager.Instance.money);
+            Assert.Equal(research, StatsManager.Instance.researchPoints);
         }
 
         [Fact]
@@ -111,7 +118,6 @@ namespace Reactor.Tests
             Assert.Equal(2, GameData.data.buildingsScripts.Count);
 
             Game.Run("click BuildingSystem.BonusResetBuildings", "frames 1");
-            GameData.data.buildingsScripts.Clear();
             Game.Build(0, (1, 1));
             Game.Restart();
             Assert.Single(GameData.data.buildingsScripts);
