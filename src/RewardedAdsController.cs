@@ -57,7 +57,6 @@ public class RewardedAdsController : MonoBehaviour
     {
         StatsManager.Instance.teslaTimer = UnityEngine.Random.Range(200f, 300f);
         SavingScript.Instance.SaveAllData(false);
-        StartCoroutine(TeslaBonusCoroutine());
         teslaPanelAnim.SetTrigger("Hide");
         Reactor.GUI.Instance.teslaPanelOpen = false;
 

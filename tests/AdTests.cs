@@ -109,6 +109,10 @@ namespace Reactor.Tests
             Assert.True(Game.Printed("trigger teslaPanel Hide"));
             Assert.InRange(StatsManager.Instance.teslaTimer, 199, 300);
             Assert.Equal(1, Serializer().unlockedTech[3]);
+            Game.Run("wait 195");
+            Assert.False(NotifySystem.instance.notificationIcon.activeSelf);
+            Game.Run("wait 115");
+            Assert.True(NotifySystem.instance.notificationIcon.activeSelf);
         }
 
         static GameData Serializer()
