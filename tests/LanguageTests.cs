@@ -30,8 +30,12 @@ namespace Reactor.Tests
             Assert.True(hindu.checkImage.enabled);
             Assert.Equal(1, PlayerPrefs.GetInt("hindu_numerals"));
             Assert.Equal("ar", LanguageManager.Instance.CurrentlyLoadedCulture.languageCode);
+            Assert.Equal("١٠٠.٠٠", GUI.Instance.moneyText.text);
             Game.Restart();
             Assert.True(HinduNumeralsButton.hinduNumerals);
+            Assert.Equal("100.00", GUI.Instance.moneyText.text);
+            Game.Run("click HinduNumeralsButton.HinduButtonClick");
+            Assert.Equal("100.00", GUI.Instance.moneyText.text);
         }
 
         [Fact]

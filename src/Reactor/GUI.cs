@@ -1003,12 +1003,28 @@ namespace Reactor
 
             if (round)
             {
-                return tempDouble.ToString("F2") + textToDisplay;
+                return HinduDigits(tempDouble.ToString("F2") + textToDisplay);
             }
             else
             {
-                return tempDouble.ToString("F0") + textToDisplay;
+                return HinduDigits(tempDouble.ToString("F0") + textToDisplay);
             }
+        }
+
+        /// <summary>
+        /// While Arabic is loaded and HinduNumeralsButton's setting is on, the digits 0-9 read as the
+        /// Hindu digits U+0660-U+0669.
+        /// </summary>
+        string HinduDigits(string text)
+        {
+            if (HinduNumeralsButton.hinduNumerals && StatsManager.languageCode == "ar")
+            {
+                for (char digit = '0'; digit <= '9'; digit++)
+                {
+                    text = text.Replace(digit, (char)(digit - '0' + '\u0660'));
+                }
+            }
+            return text;
         }
 
         /// <summary>
