@@ -611,7 +611,7 @@ public class BuildingSystem : MonoBehaviour
         // The counter i carries over into the frame-destroy loop, so the yield cadence runs on
         // across both loops. Every key in framesDict is expected to hold a building here, because
         // delete marks are only placed on occupied tiles.
-        foreach (var vector in framesDict.Keys)
+        foreach (var vector in new List<Vector2>(framesDict.Keys))
         {
             // The script is removed from the save list before its GameObject is destroyed, and the
             // tile is cleared afterwards. This keeps Save and the grid in step.
@@ -624,7 +624,7 @@ public class BuildingSystem : MonoBehaviour
                 yield return null;
             }
         }
-        foreach (var go in framesDict.Values)
+        foreach (var go in new List<GameObject>(framesDict.Values))
         {
             Destroy(go);
             ++i;
@@ -636,8 +636,8 @@ public class BuildingSystem : MonoBehaviour
 
         yield return null;
 
-        // Clearing happens only after both loops have finished, because the loops enumerate
-        // framesDict and a Clear during enumeration would throw.
+        // Clearing happens only after both loops have finished. The loops walk copies of
+        // framesDict, because a tile touched while they yield still adds or removes a mark.
         framesDict.Clear();
         Reactor.GUI.Instance.deleteMode = false;
         Reactor.GUI.Instance.ShowButtons();
@@ -667,7 +667,7 @@ public class BuildingSystem : MonoBehaviour
             }
 
             int i = 0;
-            foreach (var vector in framesDict.Keys)
+            foreach (var vector in new List<Vector2>(framesDict.Keys))
             {
                 // The price and the prefab both come from buildingNumber. This only works while
                 // buildingsPrices and object_prefabs list buildings in the same order.
@@ -683,7 +683,7 @@ public class BuildingSystem : MonoBehaviour
                     yield return null;
                 }
             }
-            foreach (var go in framesDict.Values)
+            foreach (var go in new List<GameObject>(framesDict.Values))
             {
                 Destroy(go);
                 ++i;

@@ -36,9 +36,10 @@ namespace Reactor.Tests
             Assert.Equal("BUILD COST: 50.00", BuildingSystem.Instance.buildCostText.text);
             Assert.Equal(Color.white, BuildingSystem.Instance.buildCostText.color);
 
-            Game.Run("click BuildingSystem.PlaceBuilding", "frames 12");
+            Game.Run("click BuildingSystem.PlaceBuilding", "tap " + Game.Tile(1, 2), "frames 12");
             Assert.Equal(50, 100 + StatsManager.Instance.staticMoney - StatsManager.Instance.money);
             Assert.Equal(5, GameData.data.buildingsScripts.Count);
+            Assert.Equal(0, Frames());
             Assert.False(GUI.Instance.buildMode);
             Game.Restart();
             Assert.Equal(5, GameData.data.buildingsScripts.Count);
@@ -101,7 +102,7 @@ namespace Reactor.Tests
             Game.Build(0, (1, 1), (2, 1), (3, 1));
             Game.Run("click GUI.DeleteMode", "tap " + Game.Tile(1, 1), "tap " + Game.Tile(2, 1), "tap " + Game.Tile(1, 3));
             Assert.Equal(2, Frames());
-            Game.Run("click BuildingSystem.DeleteBuildings", "frames 8");
+            Game.Run("click BuildingSystem.DeleteBuildings", "tap " + Game.Tile(3, 1), "frames 8");
             Assert.Equal(0, Frames());
             Assert.False(GUI.Instance.deleteMode);
             Assert.True(BuildingSystem.Instance.buildingsPos[new Vector2(1, 1)] == null);
