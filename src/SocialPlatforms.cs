@@ -60,13 +60,14 @@ public class SocialPlatforms : MonoBehaviour
 
     public void ReportAchievement(string id)
     {
+        _achievementsToReport.Enqueue(id);
+
         if (!IsInitialized)
         {
             return;
         }
 
         Debug.Log("Report achievement: " + id);
-        _achievementsToReport.Enqueue(id);
     }
 
     public void ShowLeaderBoardUI()

@@ -32,7 +32,7 @@ namespace Reactor.Tests
             Assert.True(GameServices.IsInitialized());
             Assert.True(GameServices.SavedGames.slots.ContainsKey("reactor_save"));
             Game.Run("click SocialPlatforms.ReportAchievement builder", "click SocialPlatforms.ReportAchievement tycoon", "wait 3.1");
-            Assert.Equal(new[] { "builder" }, GameServices.achievements.Keys);
+            Assert.Equal(new[] { "first" }, GameServices.achievements.Keys);
             Game.Run("wait 3");
             Assert.Equal(2, GameServices.achievements.Count);
 
@@ -40,7 +40,7 @@ namespace Reactor.Tests
             Game.Run("wait 54");
             Assert.Equal(777, GameServices.scores["leaderboard_money"]);
             Game.Run("click SocialPlatforms.ShowAchivementsUI", "click SocialPlatforms.ShowLeaderBoardUI");
-            Assert.True(Game.Printed("achievements builder 100, tycoon 100"));
+            Assert.True(Game.Printed("achievements first 100, builder 100, tycoon 100"));
             Assert.True(Game.Printed("leaderboard leaderboard_money 777"));
         }
     }
