@@ -50,6 +50,7 @@ public class RewardedAdsController : MonoBehaviour
         Instance.teslaPanelAnim.SetTrigger("Hide");
 
         Reactor.GUI.Instance.teslaPanelOpen = false;
+        FyberAds.Instance.ShowBanner();
         StartCoroutine(Reactor.GUI.Instance.ShowMessage("+ " + Reactor.GUI.Instance.IntegerSystem(Instance.teslaReward, true)));
     }
 
