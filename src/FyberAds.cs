@@ -25,8 +25,8 @@ public class FyberAds : MonoBehaviour, RequestCallback, AdCallback, Callback {
 
 	void Update () 
     {
-        // Game data may not be loaded yet in early frames.
-        if (GameData.data == null)
+        // Game data and the stats manager may not be there yet in early frames.
+        if (GameData.data == null || StatsManager.Instance == null)
             return;
 
         _showBanner = GameData.data.bannerShow;
