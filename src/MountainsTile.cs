@@ -5,7 +5,7 @@ public class MountainsTile : MonoBehaviour {
     private int actualPosX;
     private int actualPosY;
     public int usage;
-    private Vector3 ttPos = new Vector3(0, 0, 0);
+    private Vector3 tilePos = new Vector3(0, 0, 0);
     public GameObject lifeBar;
     private Vector2 barPosition;
     private Vector2 barScale;
@@ -17,17 +17,17 @@ public class MountainsTile : MonoBehaviour {
     
     private void Start()
     {
-        Vector2 temp = transform.position;
+        Vector2 position = transform.position;
 
         // Snaps the position to the centre of its 32-unit cell, e.g. x=40 gives 32+16=48.
-        ttPos = new Vector3(
-                Mathf.Floor(temp.x / 32) * 32 + 16,
-                Mathf.Floor(temp.y / 32) * 32 + 16, 0);
+        tilePos = new Vector3(
+                Mathf.Floor(position.x / 32) * 32 + 16,
+                Mathf.Floor(position.y / 32) * 32 + 16, 0);
 
         // Adding 16 then dividing by 32 turns the cell centre into a cell index, e.g. 48+16=64,
         // 64/32=2.
-        actualPosX = ((int)ttPos.x + 07 + 9) / 32;
-        actualPosY = ((int)ttPos.y + 07 + 9) / 32;
+        actualPosX = ((int)tilePos.x + 16) / 32;
+        actualPosY = ((int)tilePos.y + 16) / 32;
 
         // Offset by 60 so negative cells land at non-negative array indices; map entries subtract
         // it back.
@@ -46,7 +46,7 @@ public class MountainsTile : MonoBehaviour {
         if (RemoveObstaclesWindow.Instance.obstaclesPos[actualPosX, actualPosY] >= 4)
         {
             usage = RemoveObstaclesWindow.Instance.obstaclesPos[actualPosX, actualPosY];
-            Instantiate(Resources.Load("Grass_Tile"), ttPos, Quaternion.identity);
+            Instantiate(Resources.Load("Grass_Tile"), tilePos, Quaternion.identity);
             if (!Grid.Instance.map.Contains(new Vector2(actualPosX-60, actualPosY-60)))
             {
                 Grid.Instance.map.Add(new Vector2(actualPosX-60, actualPosY-60));
@@ -68,7 +68,7 @@ public class MountainsTile : MonoBehaviour {
         {
             if (hit && hit == this.gameObject.GetComponent<Collider2D>() && touchMoved == false && !Reactor.GUI.Instance.buildMode && !Reactor.GUI.Instance.deleteMode)
             {
-                RemoveObstaclesWindow.Instance.ShowMountainsWindow(ttPos, this.gameObject, this.transform.position);
+                RemoveObstaclesWindow.Instance.ShowMountainsWindow(tilePos, this.gameObject, this.transform.position);
             }
         }        
     }
