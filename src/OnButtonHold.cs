@@ -4,7 +4,7 @@ using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Both components are required: Button supplies the click to repeat and UISelectableExtension
-/// presumably drives the hold callbacks.
+/// drives the press, hold and release callbacks.
 /// </summary>
 [RequireComponent(typeof(UISelectableExtension)), RequireComponent(typeof(Button))]
 public class OnButtonHold : MonoBehaviour
