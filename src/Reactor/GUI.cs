@@ -340,24 +340,21 @@ namespace Reactor
         {
             while (true)
             {
-                double currentMoney = (StatsManager.Instance.staticMoney);
-                currentMoneyGain = (currentMoney - lastMoney);
+                currentMoneyGain = StatsManager.Instance.staticMoney - lastMoney;
                 moneyGainTxt.text = "+" + IntegerSystem(currentMoneyGain, true) + "/s";
 
                 // Re-read after the text is set, so the next tick measures from this moment.
-                lastMoney = (StatsManager.Instance.staticMoney);
+                lastMoney = StatsManager.Instance.staticMoney;
 
-                double currentPower = (StatsManager.Instance.staticPower);
-                currentPowerGain = (currentPower - lastPower);
+                currentPowerGain = StatsManager.Instance.staticPower - lastPower;
                 powerGainTxt.text = "+" + IntegerSystem(currentPowerGain, true) + "/s";
 
-                lastPower = (StatsManager.Instance.staticPower);
+                lastPower = StatsManager.Instance.staticPower;
 
-                double currentResearchPoints = (StatsManager.Instance.researchPoints);
-                currentResearchGain = (currentResearchPoints - lastResearch);
+                currentResearchGain = StatsManager.Instance.researchPoints - lastResearch;
                 researchGainTxt.text = "+" + IntegerSystem(currentResearchGain, true) + "/s";
 
-                lastResearch = (StatsManager.Instance.researchPoints);
+                lastResearch = StatsManager.Instance.researchPoints;
 
                 yield return new WaitForSeconds(1.0f);
             }
