@@ -159,29 +159,29 @@ public class BuildingSystem : MonoBehaviour
     public void Load()
     {
         List<Vector2> keys = new List<Vector2>(buildingsPos.Keys);
-        foreach (Vector2 key1 in keys)
+        foreach (Vector2 key in keys)
         {
             // The legacy arrays are offset by 60, so grid keys -60..59 map to array slots 0..119.
             // A value of 0 or more is the index of a prefab in object_prefabs, and a negative
             // value means the tile is empty.
-            if (GameData.data.buildingPos[(int)key1.x + 60, (int)key1.y + 60] >= 0)
+            if (GameData.data.buildingPos[(int)key.x + 60, (int)key.y + 60] >= 0)
             {
                 // Tile indices map back to world space as index*32-16, the centre of the tile.
                 // Index 3 lands at 80, index 0 at -16 and index -1 at -48, the same centres that
                 // PlaceFrame snaps to.
-                Vector2 pos = new Vector2((int)key1.x * 32 - 16, (int)key1.y * 32 - 16);
-                GameObject newBuilding = Instantiate(object_prefabs[GameData.data.buildingPos[(int)key1.x + 60, (int)key1.y + 60]], pos, Quaternion.identity);
-                buildingsPos.Remove(key1);
+                Vector2 pos = new Vector2(key.x * 32 - 16, key.y * 32 - 16);
+                GameObject newBuilding = Instantiate(object_prefabs[GameData.data.buildingPos[(int)key.x + 60, (int)key.y + 60]], pos, Quaternion.identity);
+                buildingsPos.Remove(key);
                 Building building = newBuilding.GetComponent<Building>();
-                building.x = (int)key1.x;
-                building.y = (int)key1.y;
-                buildingsPos.Add(key1, building);
+                building.x = (int)key.x;
+                building.y = (int)key.y;
+                buildingsPos.Add(key, building);
                 GameData.data.buildingsScripts.Add(building);
                 string name = newBuilding.name;
                 // Instantiate adds "(Clone)" to the object name, which is seven characters.
                 // Stripping it leaves the prefab name that ChangeObjectLifeTime switches on.
                 name = name.Remove(name.Length - 7);
-                ChangeObjectLifeTime(name, newBuilding, GameData.data.buildingLifeTime[(int)key1.x + 60, (int)key1.y + 60]);
+                ChangeObjectLifeTime(name, newBuilding, GameData.data.buildingLifeTime[(int)key.x + 60, (int)key.y + 60]);
             }
         }
         BUILDINGS_SYSTEM_LOADED = true;
