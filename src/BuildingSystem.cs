@@ -615,9 +615,9 @@ public class BuildingSystem : MonoBehaviour
         {
             // The script is removed from the save list before its GameObject is destroyed, and the
             // tile is cleared afterwards. This keeps Save and the grid in step.
-            GameData.data.buildingsScripts.Remove(buildingsPos[new Vector2(vector.x, vector.y)]);
-            Destroy(buildingsPos[new Vector2(vector.x, vector.y)].gameObject);
-            buildingsPos[new Vector2(vector.x, vector.y)] = null;
+            GameData.data.buildingsScripts.Remove(buildingsPos[vector]);
+            Destroy(buildingsPos[vector].gameObject);
+            buildingsPos[vector] = null;
             ++i;
             if (i % actionsPerFrame == 0)
             {
